@@ -307,10 +307,10 @@ namespace GenericEPadDemo
                 }
                 else
                 {
-                    // Continues the stroke from the previous point on screen. The bitmap copy
-                    // below receives only the single point.
+                    // Continues the stroke from the previous point, on screen and in the bitmap
+                    // copy alike.
                     g_PicGraphics.DrawLine(pen, g_lastX, g_lastY, lx, ly);
-                    imgraph.DrawLine(pen, lx, ly, lx, ly);
+                    imgraph.DrawLine(pen, g_lastX, g_lastY, lx, ly);
                 }
             }
             else
