@@ -38,11 +38,16 @@ namespace GenericEPadDemo.Tests
             File.Delete(penFile);
         }
 
-        private void Start(int provider = 0)
+        private void Show()
         {
             form = new frmMain();
             form.Show();
             Application.DoEvents();
+        }
+
+        private void Start(int provider)
+        {
+            Show();
             Find<ComboBox>("cmbDeviceList").SelectedIndex = provider;
         }
 
@@ -128,9 +133,7 @@ namespace GenericEPadDemo.Tests
         [Fact]
         public void Start_ListsEachProviderAndSelectsTheFirst()
         {
-            form = new frmMain();
-            form.Show();
-            Application.DoEvents();
+            Show();
 
             ComboBox list = Find<ComboBox>("cmbDeviceList");
             Assert.Equal(4, list.Items.Count);
