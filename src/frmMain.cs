@@ -399,15 +399,16 @@ namespace GenericEPadDemo
                 if ((lRX * lRY) != 0)
                 {
                     // Width is half the form and height follows the pad's aspect ratio. For
-                    // example, a 700-pixel form on a 4 by 3 inch pad gives a 350 by 262 box. The
-                    // Int16 conversions round the inch values and overflow above 32767.
+                    // example, a 700-pixel form on a 4 by 3 inch pad gives a 350 by 262 box.
                     picSignature.Width = this.Width / 2;
-                    picSignature.Height = Convert.ToInt16(picSignature.Width * lRY) / Convert.ToInt16(lRX);
+                    picSignature.Height = (int)(picSignature.Width * lRY / lRX);
                     if (g_PicGraphics != null)
                     {
-                        // The old screen Graphics is released before a new one is made for the new
-                        // size.
+                        // The old screen Graphics and bitmap are released before new ones are made
+                        // for the new size.
                         g_PicGraphics.Dispose();
+                        imgraph.Dispose();
+                        g_bmp.Dispose();
                         if (picSignature.Image != null)
                         {
                             picSignature.Image.Dispose();
@@ -574,6 +575,7 @@ namespace GenericEPadDemo
                                 catch (Exception ex)
                                 {
                                     Console.WriteLine("An error occurred while calling 'Open': " + ex.Message);
+                                    return;
                                 }
 
                                 PropertyInfo xyRange = m_vision.GetProperty("SignatureDataRange");
@@ -612,10 +614,10 @@ namespace GenericEPadDemo
                                 catch (Exception ex)
                                 {
                                     Console.WriteLine("got exception during opening "+ex.Message);
+                                    Do_visionClose();
+                                    return;
                                 }
 
-                                // The device is marked opened even when the range read failed, so
-                                // the limits may still hold their earlier values.
                                 g_fOpened = true;
                                 cmbDeviceList.Enabled = false;
                                 cmdOpenDevice.Text = "---";
@@ -708,8 +710,8 @@ namespace GenericEPadDemo
                 else
                 {
                     // The service entry has its own device enumeration and is never opened through
-                    // OpenProvider.
-                    if (this.cmbDeviceList.SelectedIndex == g_visIndx)
+                    // OpenProvider. g_visIndx stays -1 when the service is not listed.
+                    if (g_visIndx != -1 && this.cmbDeviceList.SelectedIndex == g_visIndx)
                     {
                         int nDevCount;
                         PropertyInfo devcnt = m_vision.GetProperty("DeviceCount");

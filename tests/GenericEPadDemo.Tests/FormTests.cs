@@ -164,6 +164,23 @@ namespace GenericEPadDemo.Tests
         }
 
         [Fact]
+        public void SelectProvider_WithNoneSelectedAndNoService_DoesNothing()
+        {
+            // The service is looked for under the current folder, so it is absent from another one.
+            string folder = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = Path.GetTempPath();
+            Show();
+            Environment.CurrentDirectory = folder;
+            Assert.Equal(3, Find<ComboBox>("cmbDeviceList").Items.Count);
+            Find<ComboBox>("cmbDeviceList").SelectedIndex = -1;
+
+            Click("cmdOpenDevice");
+
+            AssertAtProviderSelection();
+            Assert.DoesNotContain("OpenProvider", padLog.ToString());
+        }
+
+        [Fact]
         public void OpenDevice_ShowsItsSizeAndShapesTheBox()
         {
             Open(0, 1);
