@@ -435,11 +435,11 @@ namespace GenericEPadDemo
         {
             if (xory != null)
             {
-                // Step 3: Assign the field's value (a ValueRange object) to a variable
+                // Assign the field's value (a ValueRange object) to a variable
                 Object valueRange = xory.GetValue(datar);
                 if (valueRange != null)
                 {
-                    // Step 4: Get information from within ValueRange
+                    // Get information from within ValueRange
                     Type valueRangeType = valueRange.GetType();
                     
                     FieldInfo maxField = valueRangeType.GetField("Max", BindingFlags.Public | BindingFlags.Instance | BindingFlags.NonPublic);
@@ -597,9 +597,9 @@ namespace GenericEPadDemo
                                         return;
                                     }
 
-                                    // Step 2: Get the Type of the property value
+                                    // Get the Type of the property value
                                     Type signatureDataRangeType = signatureDataRange.GetType();
-                                    // Step 3: Extract the 'XRange' field
+                                    // Extract the 'XRange' field
                                     FieldInfo xRangeField = signatureDataRangeType.GetField("XRange", BindingFlags.Instance | BindingFlags.Public);
                                     // Note the argument order: max comes before min, matching the
                                     // helper's signature.
@@ -641,9 +641,9 @@ namespace GenericEPadDemo
                                         Console.WriteLine("Error: 'padinfoObj' object is null.");
                                         return;
                                     }
-                                    // Step 2: Get the Type of the property value
+                                    // Get the Type of the property value
                                     Type signAreaType = padinfoObj.GetType();
-                                    // Step 3: Extract the sign area fields
+                                    // Extract the sign area fields
                                     FieldInfo xSignareaField = signAreaType.GetField("SignAreaWidthInInch", BindingFlags.Instance | BindingFlags.Public);
                                     // This lookup uses the field name exactly as the service
                                     // spells it, including the lowercase first letter. A missing
