@@ -35,7 +35,7 @@ namespace GenericEPadDemo
         private Assembly m_vis = null;
         private Type m_vision = null;
         private Type m_datadel = null;
-        private object m_vis_var = null;
+        private object m_visionInstance = null;
         private double m_signareaX = 0;
         private double m_signareaY = 0;
 
@@ -177,7 +177,7 @@ namespace GenericEPadDemo
 
                 // One service instance is created here and reused for every open and close during
                 // the session.
-                m_vis_var = Activator.CreateInstance(m_vision);
+                m_visionInstance = Activator.CreateInstance(m_vision);
 
                 // Look up and attach the event handler
 
@@ -190,10 +190,10 @@ namespace GenericEPadDemo
                     // These parameter types must match SignatureDataHandler exactly for the
                     // GetMethod lookup to find it.
                     Type[] paramTypes = new Type[] { typeof(Int32), typeof(Int32), typeof(Int32), typeof(Int32) };
-                    MethodInfo hand1 = typeof (frmMain).GetMethod("SignatureDataHandler", 
+                    MethodInfo handlerMethod = typeof (frmMain).GetMethod("SignatureDataHandler", 
                                              BindingFlags.NonPublic | BindingFlags.Instance,
                                              null, paramTypes, null);
-                    if (hand1 == null)
+                    if (handlerMethod == null)
                     {
                         Console.WriteLine("Handler method 'SignatureDataHandler' not found.");
                         // This returns from the Load handler, so the provider list is never filled
@@ -203,9 +203,9 @@ namespace GenericEPadDemo
 
                     // The delegate is created with the service's own delegate type, loaded by
                     // reflection, because that type is not referenced at compile time.
-                    Delegate dgt = Delegate.CreateDelegate(m_datadel, this, hand1);
+                    Delegate dgt = Delegate.CreateDelegate(m_datadel, this, handlerMethod);
 
-                    ev.AddEventHandler(m_vis_var, dgt);
+                    ev.AddEventHandler(m_visionInstance, dgt);
                     Console.WriteLine("Event handler successfully attached.");
                 }
             }
@@ -224,13 +224,13 @@ namespace GenericEPadDemo
             if(m_vision!=null)
             {
                 PropertyInfo description = m_vision.GetProperty("ProviderDescription");
-                string s1 = (string)description.GetValue(m_vis_var);
-                if (s1.Length > 0)
+                string providerDescription = (string)description.GetValue(m_visionInstance);
+                if (providerDescription.Length > 0)
                 {
                     // The service entry is added only when its description is non-empty. Its list
                     // position is kept in g_visIndx, so selecting that entry routes opening to the
                     // service instead of the ActiveX control.
-                    g_visIndx=cmbDeviceList.Items.Add("{AC57EF90-C108-417f-A43B-E01613A93BD5}" + " - " + s1);
+                    g_visIndx=cmbDeviceList.Items.Add("{AC57EF90-C108-417f-A43B-E01613A93BD5}" + " - " + providerDescription);
                     // Counting the extra entry lets the selection below pick item 0 even when
                     // there are no ActiveX providers.
                     numProviders++;
@@ -431,12 +431,12 @@ namespace GenericEPadDemo
         /// unchanged when a field or the range is missing. The values are unboxed as int, so a
         /// range that stores any other type throws.
         /// </summary>
-        void GetMaxMinFromRange(FieldInfo xory, Object datar, ref Int64 nMax,ref Int64 nMin)
+        void GetMaxMinFromRange(FieldInfo rangeField, Object dataRange, ref Int64 nMax,ref Int64 nMin)
         {
-            if (xory != null)
+            if (rangeField != null)
             {
                 // Assign the field's value (a ValueRange object) to a variable
-                Object valueRange = xory.GetValue(datar);
+                Object valueRange = rangeField.GetValue(dataRange);
                 if (valueRange != null)
                 {
                     // Get information from within ValueRange
@@ -474,9 +474,9 @@ namespace GenericEPadDemo
         void Do_visionClose()
         {
             // Find the Close method
-            MethodInfo login = m_vision.GetMethod("Close", BindingFlags.Public | BindingFlags.Instance, null, Type.EmptyTypes, null);
+            MethodInfo closeMethod = m_vision.GetMethod("Close", BindingFlags.Public | BindingFlags.Instance, null, Type.EmptyTypes, null);
 
-            if (login == null)
+            if (closeMethod == null)
             {
                 Console.WriteLine("Could not find the close method.");
                 return;
@@ -485,7 +485,7 @@ namespace GenericEPadDemo
             // Call the Close method and show results
             try
             {
-                login.Invoke(m_vis_var, null);
+                closeMethod.Invoke(m_visionInstance, null);
                 Console.WriteLine("Successfully called 'Close' method.");
             }
             catch (Exception ex)
@@ -552,8 +552,8 @@ namespace GenericEPadDemo
                                 // Find the Open method
                                 Type[] signatureTypes = new Type[] { typeof(byte) };
 
-                                MethodInfo login = m_vision.GetMethod("Open", BindingFlags.Public | BindingFlags.Instance, null, signatureTypes, null);
-                                if (login == null)
+                                MethodInfo openMethod = m_vision.GetMethod("Open", BindingFlags.Public | BindingFlags.Instance, null, signatureTypes, null);
+                                if (openMethod == null)
                                 {
                                     Console.WriteLine("Could not find the 'Open' method with the specified signature.");
                                     return;
@@ -564,11 +564,11 @@ namespace GenericEPadDemo
                                 {
                                     Byte pDev = 0;
                                     // Create the arguments array
-                                    object[] loginArgs1 = { pDev };
+                                    object[] openArgs = { pDev };
 
                                     // The service's Open takes a byte device argument, and it is
                                     // always passed 0, whatever device is selected in the list.
-                                    login.Invoke(m_vis_var, loginArgs1);
+                                    openMethod.Invoke(m_visionInstance, openArgs);
                                     Console.WriteLine("Successfully called 'Open' method.");
 
                                 }
@@ -589,7 +589,7 @@ namespace GenericEPadDemo
                                 try
                                 {
                                     // Retrieve the 'SignatureDataRange' value from the instance
-                                    object signatureDataRange = getxyRange.Invoke(m_vis_var, null);
+                                    object signatureDataRange = getxyRange.Invoke(m_visionInstance, null);
 
                                     if (signatureDataRange == null)
                                     {
@@ -634,7 +634,7 @@ namespace GenericEPadDemo
                                 try
                                 {
                                     // Retrieve the 'PadInfo' value from the instance
-                                    object padinfoObj = getpadinfoMethod.Invoke(m_vis_var, null);
+                                    object padinfoObj = getpadinfoMethod.Invoke(m_visionInstance, null);
 
                                     if (padinfoObj == null)
                                     {
@@ -715,7 +715,7 @@ namespace GenericEPadDemo
                     {
                         int nDevCount;
                         PropertyInfo devcnt = m_vision.GetProperty("DeviceCount");
-                        nDevCount = (int)devcnt.GetValue(m_vis_var);
+                        nDevCount = (int)devcnt.GetValue(m_visionInstance);
                         cmbDeviceNum.Items.Clear();
                         // The devices are listed by index only, and an empty count leaves the
                         // program unconnected.
