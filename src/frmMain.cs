@@ -286,8 +286,8 @@ namespace GenericEPadDemo
             // example, with a range of 0..2000, a box width of 400 and a raw x of 500, the result
             // is 400*500/2000 = 100. The range comes from the SignatureDataRange read when the
             // device opened, so a pad that reports Min equal to Max makes the divisor zero.
-            lx = (Int64)(picSignature.Width * (xAxis - g_xMin) / (g_xMax - g_xMin));
-            ly = (Int64)(picSignature.Height * (yAxis - g_yMin) / (g_yMax - g_yMin));
+            lx = picSignature.Width * (xAxis - g_xMin) / (g_xMax - g_xMin);
+            ly = picSignature.Height * (yAxis - g_yMin) / (g_yMax - g_yMin);
             // Only x is range-checked here, and an out-of-range point is still drawn and still
             // becomes the last point.
             if (lx > picSignature.Width || lx < 0)
@@ -332,8 +332,8 @@ namespace GenericEPadDemo
             // This uses the same integer scaling as the other pen handler, with limits taken from
             // the ConnGetDataRange calls made when the connection opened. With a range of 0..2000
             // and a box width of 400, a raw x of 1000 lands at 200.
-            lx = (Int64)(picSignature.Width * (e.abs_x - g_xMin) / (g_xMax - g_xMin));
-            ly = (Int64)(picSignature.Height * (e.abs_y - g_yMin) / (g_yMax - g_yMin));
+            lx = picSignature.Width * (e.abs_x - g_xMin) / (g_xMax - g_xMin);
+            ly = picSignature.Height * (e.abs_y - g_yMin) / (g_yMax - g_yMin);
             // Points that scale outside the box on either axis are dropped, and they also leave
             // the last point unchanged. A stroke that leaves the box therefore resumes with a
             // straight segment from its last in-range point.
@@ -535,12 +535,11 @@ namespace GenericEPadDemo
                 if (g_fConnected)
                 {
                     cmdOpenDevice.Enabled = false;
-                    int iret;
                     // The exclusive command is sent before opening, and only when exclusive mode
                     // is checked.
                     if (g_sOpenVal == "1")
                     {
-                        iret = axGIIEPad1.SetDebugParam(ref g_sExclusiveCmd, ref g_sOpenVal);
+                        axGIIEPad1.SetDebugParam(ref g_sExclusiveCmd, ref g_sOpenVal);
                     }
                     int nIdx =  cmbDeviceNum.SelectedIndex;
                     if (nIdx != -1)
@@ -577,8 +576,6 @@ namespace GenericEPadDemo
                                     Console.WriteLine("An error occurred while calling 'Open': " + ex.Message);
                                     return;
                                 }
-
-                                PropertyInfo xyRange = m_vision.GetProperty("SignatureDataRange");
 
                                 MethodInfo getxyRange = m_vision.GetMethod("get_SignatureDataRange", BindingFlags.Instance | BindingFlags.Public);
                                 if (getxyRange == null)
@@ -623,8 +620,6 @@ namespace GenericEPadDemo
                                 cmdOpenDevice.Text = "---";
                                 string str = "";
                                 //property PadInfo
-                                PropertyInfo pInfo = m_vision.GetProperty("PadInfo");
-
                                 MethodInfo getpadinfoMethod = m_vision.GetMethod("get_PadInfo", BindingFlags.Instance | BindingFlags.Public);
                                 if (getpadinfoMethod == null)
                                 {
